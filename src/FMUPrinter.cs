@@ -258,7 +258,7 @@ namespace FMUTestUtility
             if (statusRep.Signing)
                 SendBuffer(Command.SIGN_ABORT, null, 0, timeOut);
 
-            SignBeginingREP signBeginRep = (SignBeginingREP)SendBuffer(Command.SIGN_BEGIN, new byte[] {(byte)(refeed ? '1':'0')}, 1, timeOut);
+            SignBeginingREP signBeginRep = (SignBeginingREP)SendBuffer(Command.SIGN_START, new byte[] {(byte)(refeed ? '1':'0')}, 1, timeOut);
             try
             {
                 byte[] buffer;

@@ -22,6 +22,9 @@ namespace FMUTestUtility
         public FrmMain()
         {
             InitializeComponent();
+            // The address of the config file's RemoteHost setting replaces the designer's.
+            if (!string.IsNullOrEmpty(APPConfig.RemoteHost))
+                tbUDP.Text = APPConfig.RemoteHost;
             Active = false;
 
             var buf = new List<string>();
@@ -199,7 +202,7 @@ namespace FMUTestUtility
                 int timeout = UIHelper.GetUpDownValue<int>(nupTimeout, 5000);
 
                 // Any failure, including a missing connection, is caught below and logged in red.
-                byte[] data = fmuPrinter.SendBuffer(cmd, buf, buf.Length, timeout);
+                BaseResponse data = fmuPrinter.SendBuffer(cmd, buf, buf.Length, timeout);
 
                 WriteLog(false, string.Format("[{0} DATA]{1}", System.DateTime.Now.ToString("HH:mm:ss"), data.ToText()));
             }

@@ -34,13 +34,12 @@ namespace FMUTestUtility
         }
 
         /// <summary>
-        /// The enum value is written in decimal while the switch below expects two-digit hex text
-        /// such as "0A". Values 0 to 9 give one digit, so they miss their cases and the bare number
-        /// is returned.
+        /// The enum value is written as the two-digit hex text, such as "0A", that the switch below
+        /// expects.
         /// </summary>
         public static string GetString(ReplyCode replyCode)
         {
-            return GetString(((int)replyCode).ToString());
+            return GetString(((int)replyCode).ToString("X2"));
         }
 
         public static string GetString(string sCode)

@@ -36,11 +36,13 @@ namespace FMUTestUtility {
         SIGN_BASE64BLOCK = '&',
         SIGN_END = '}',
         SIGN_ABORT = '^',
+        TRANSACTION_EXIT = 'E',
 
         //报表命令
         READ_CLOSURE = 'R',
         XZREPORT = 'x',
         Z_SIGN_COUNT = 'Z',       //Z签名计数
+        Z_RESET = 'r',
         X_RANGE_REPORT = 'X',     //X区间内报表
         PRINT_DTODFM = 'f',
         PRINT_ZTOZFM = 'z',
