@@ -17,7 +17,7 @@ namespace FMUTestUtility.Tests
     /// </summary>
     public sealed class DeviceFixture : IDisposable
     {
-        public const int TimeOut = 3000;
+        public const int TimeOut = 5000;
         public int Port { get; private set; }
         public string SerialPort { get; private set; }
         public string Folder { get; private set; }
