@@ -196,9 +196,6 @@ namespace FMUTestUtility
                     #endregion
 
                     Connect.Write(datas, 0, datas.Length);
-                    // Resetting the counter here means the loop only ends through a frame or an
-                    // exception once one segment has been received.
-                    iRetry = 0;
                 }
             }
 

@@ -16,15 +16,16 @@ namespace FMUTestUtility
         static ResourceManager resManager = new ResourceManager("FMUTestUtility.Resources", System.Reflection.Assembly.GetExecutingAssembly());
 
         /// <summary>
-        /// Any failure, including a missing resource set, is swallowed and returns defValue. A
-        /// missing key, however, makes GetString return null, which ChangeType passes through, so
-        /// the caller gets null rather than the default.
+        /// Any failure, including a missing resource set, is swallowed and returns defValue; so
+        /// does a missing key, for which GetString returns null.
         /// </summary>
         private static T Get<T>(string key, T defValue)
         {
             try
             {
                 string str = resManager.GetString(key);
+                if (str == null)
+                    return defValue;
                 return (T)Convert.ChangeType(str, typeof(T));
             }
             catch

@@ -104,14 +104,14 @@ namespace FMUTestUtility
         protected override void SetDatas()
         {
             base.SetDatas();
-            // Four fields are the minimum for any reply; with only 4 to 15 fields nothing is
+            // Four fields are the minimum for any reply; with only 4 to 14 fields nothing is
             // parsed and every property stays null.
             if (datas.Length < 4)
                 throw new EBadDataFields();
 
             // Fields 7 and 13 are skipped, so the full layout needs at least 15 fields (indexes up
             // to 14).
-            if (datas.Length > 15)
+            if (datas.Length >= 15)
             {
                 // datas[3] is taken as six digits in day-month-year order and turned around;
                 // "251224" with datas[4] "1530" gives "2412251530". A date field shorter than six

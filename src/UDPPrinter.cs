@@ -46,7 +46,9 @@ namespace FMUTestUtility {
         /// the packet it cancels.
         /// </summary>
         protected override void DoBeforeAbortSign() {
-            FSN++;
+            lock (this) {
+                FSN++;
+            }
         }
 
         public override BaseResponse SendBuffer(Command command, byte[] buffer, int count, int timeOut) {
@@ -105,7 +107,9 @@ namespace FMUTestUtility {
                             if (rc.Code == RetCode.Success) {
                                 // The number only advances on success, so a retried packet keeps
                                 // the same number.
-                                FSN++;
+                                lock (this) {
+                                    FSN++;
+                                }
                                 return rc;
                             } else if (rc.Code == RetCode.Error) {
                                 break;

@@ -13,6 +13,7 @@ namespace FMUTestUtility
         public FrmFMCondition()
         {
             InitializeComponent();
+            rbZNum_CheckedChanged(rbZNum, EventArgs.Empty);
         }
 
         public bool UseZ

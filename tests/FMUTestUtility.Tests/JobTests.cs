@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace FMUTestUtility.Tests
@@ -103,6 +104,47 @@ namespace FMUTestUtility.Tests
 
             string byDate = printer.ReadFM(DateTime.Today, DateTime.Today, TimeOut);
             Assert.Contains(byZ, byDate);
+        }
+
+        /// <summary>
+        /// A device that sends one fiscal-memory frame and then goes silent
+        /// </summary>
+        private class SilentAfterOneFramePrinter : FMUPrinter
+        {
+            private class OneFrameConnector : Connector
+            {
+                private byte[] frame = Encoder.GetBytes("FM00" + "00000001" + "0004" + "1/Z/", false);
+
+                public override bool Active { get { return true; } }
+                public override void Open() { }
+                public override void Close() { }
+                public override void Write(byte[] buffer, int offset, int count) { }
+
+                public override byte[] Read()
+                {
+                    byte[] datas = frame;
+                    frame = null;
+                    return datas;
+                }
+            }
+
+            public SilentAfterOneFramePrinter()
+            {
+                Connect = new OneFrameConnector();
+            }
+
+            public override BaseResponse SendBuffer(Command command, byte[] buffer, int count, int timeOut)
+            {
+                return new BaseResponse { Code = RetCode.Success };
+            }
+        }
+
+        [Fact]
+        public void ReadFM_TimesOutWhenTheDeviceFallsSilentAfterAFrame()
+        {
+            Task<string> read = Task.Run(() => new SilentAfterOneFramePrinter().ReadFM(1, 2, 0));
+            AggregateException ex = Assert.Throws<AggregateException>(() => read.Wait(10000));
+            Assert.IsType<TimeoutException>(ex.InnerException);
         }
 
         [Fact]

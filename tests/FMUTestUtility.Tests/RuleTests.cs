@@ -78,6 +78,16 @@ namespace FMUTestUtility.Tests
         }
 
         [Fact]
+        public void UnPackSerialData_ALogReportOf15FieldsIsParsed()
+        {
+            byte[] frame = SerialReply("00/D0/00/131226/1912/10/10/0/SIG/5/1/0/2/0/3");
+            LogReportREP report = Assert.IsType<LogReportREP>(ProtocolHelper.UnPackSerialData(Command.READ_LOG_REPORT, frame, frame.Length));
+            Assert.Equal("2612131912", report.DateTime);
+            Assert.Equal("0010", report.ZNumber);
+            Assert.Equal("003", report.TechInterCount);
+        }
+
+        [Fact]
         public void UnPackUDPData_AResetThrowsEReset()
         {
             byte[] reset = ProtocolHelper.PackUDPData(HeadState.Reset, 100, new byte[0], 0, 0);
