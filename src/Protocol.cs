@@ -58,8 +58,7 @@ namespace FMUTestUtility {
     }
 
     /// <summary>
-    /// Active, Sync and Request must stay 0, 1 and 2, because SendBuffer computes them as numbers
-    /// and casts.
+    /// Values are the head byte of a UDP packet, so Active, Sync and Request must stay 0, 1 and 2.
     /// </summary>
     public enum HeadState {
         Active,

@@ -54,7 +54,7 @@ namespace FMUTestUtility {
         public override BaseResponse SendBuffer(Command command, byte[] buffer, int count, int timeOut) {
             // Active and Sync travel as bare headers; every other command is a Request whose body
             // is the command byte, then '/' and the data.
-            HeadState head = (HeadState)((command == Command.Active) ? 0 : (command == Command.Sync ? 1 : 2));
+            HeadState head = command == Command.Active ? HeadState.Active : (command == Command.Sync ? HeadState.Sync : HeadState.Request);
             if (head == HeadState.Request) {
                 using (MemoryStream ms = new MemoryStream()) {
                     ms.WriteByte((byte)command);
