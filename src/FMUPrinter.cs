@@ -271,7 +271,7 @@ namespace FMUTestUtility
 
                 // The reply is not used, but the command is sent between the text blocks and
                 // SIGN_END.
-                SummaryStatusREP sumStatus = (SummaryStatusREP)SendBuffer(Command.Z_SIGN_COUNT, null, 0, timeOut);
+                SendBuffer(Command.Z_SIGN_COUNT, null, 0, timeOut);
 
                 //发送正文结尾, 返回签名.
                 buffer = Encoder.GetBytes(fileText.ELine, false);
