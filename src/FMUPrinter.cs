@@ -438,17 +438,17 @@ namespace FMUTestUtility
             Directory.CreateDirectory(saveFolder);
 
             //取出交易流水号存放在日终报表目录下
-            string SaveFolderA = Path.Combine(saveFolder, string.Format("{0}{1}{2}{3}{4}", signRep.DeviceSN, signRep.SignDate.Substring(4, 2), signRep.SignDate.Substring(2, 2), signRep.SignDate.Substring(0, 2), ZClosure.ToString("D4")));
-            // SaveFolderA is a file-name prefix in the form serial+yyMMdd+Z; SaveFolderB adds HHmm
-            // after the Z, in the form serial+Z+yyMMdd+HHmm.
-            string SaveFolderB = Path.Combine(saveFolder, string.Format("{0}{1}{2}{3}{4}{5}", signRep.DeviceSN, ZClosure.ToString("D4"), signRep.SignDate.Substring(4, 2), signRep.SignDate.Substring(2, 2), signRep.SignDate.Substring(0, 2), signRep.SignTime.Substring(0, 4)));
+            string ReceiptFilePrefix = Path.Combine(saveFolder, string.Format("{0}{1}{2}{3}{4}", signRep.DeviceSN, signRep.SignDate.Substring(4, 2), signRep.SignDate.Substring(2, 2), signRep.SignDate.Substring(0, 2), ZClosure.ToString("D4")));
+            // ReceiptFilePrefix has the form serial+yyMMdd+Z; ClosureFilePrefix adds HHmm after the
+            // Z, in the form serial+Z+yyMMdd+HHmm.
+            string ClosureFilePrefix = Path.Combine(saveFolder, string.Format("{0}{1}{2}{3}{4}{5}", signRep.DeviceSN, ZClosure.ToString("D4"), signRep.SignDate.Substring(4, 2), signRep.SignDate.Substring(2, 2), signRep.SignDate.Substring(0, 2), signRep.SignTime.Substring(0, 4)));
 
             string FileName;
             // The receipt numbers run from 1 to the day's signature count, and each receipt can
             // produce A, B and E files.
             for (int iReceiptNum = 1; iReceiptNum <= receiptCount; iReceiptNum++)
             {
-                FileName = string.Format("{0}{1:D4}", SaveFolderA, iReceiptNum);
+                FileName = string.Format("{0}{1:D4}", ReceiptFilePrefix, iReceiptNum);
                 WriteLog(false, string.Format("[{0}]Read FileA({1}-{2})", DateTime.Now.ToString("HH:mm:ss"), ZClosure, iReceiptNum));
                 ReadFile(FileName, FileType.A, ZClosure, iReceiptNum, timeOut);
 
@@ -461,15 +461,15 @@ namespace FMUTestUtility
             
             //下载C类型数据
             WriteLog(false, string.Format("[{0}]Read FileC({1})", DateTime.Now.ToString("HH:mm:ss"), ZClosure));
-            ReadFile(SaveFolderB, FileType.C, ZClosure, 0, timeOut);
+            ReadFile(ClosureFilePrefix, FileType.C, ZClosure, 0, timeOut);
 
             //下载D类型数据
             WriteLog(false, string.Format("[{0}]Read FileD({1})", DateTime.Now.ToString("HH:mm:ss"), ZClosure));
-            ReadFile(SaveFolderB, FileType.D, ZClosure, 0, timeOut);
+            ReadFile(ClosureFilePrefix, FileType.D, ZClosure, 0, timeOut);
 
             //下载S类型数据
             WriteLog(false, string.Format("[{0}]Read FileS({1})", DateTime.Now.ToString("HH:mm:ss"), ZClosure));
-            ReadFile(SaveFolderB, FileType.S, ZClosure, 0, timeOut);
+            ReadFile(ClosureFilePrefix, FileType.S, ZClosure, 0, timeOut);
         }
     }
 }
