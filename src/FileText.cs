@@ -61,12 +61,12 @@ namespace FMUTestUtility {
 
             // The E-line follows the last 0x1F, or the last 0x1E when there is no 0x1F. A
             // separator at position 0 counts as missing.
-            int pos = (int)note.LastIndexOf('\x1F');
+            int pos = note.LastIndexOf('\x1F');
             if (pos <= 0)
-                pos = (int)note.LastIndexOf('\x1E');
+                pos = note.LastIndexOf('\x1E');
             if (pos <= 0)
                 throw new InvalidDataException("No E-Line Token");
-            ELine = note.Substring((pos + 1));
+            ELine = note.Substring(pos + 1);
             if (string.IsNullOrEmpty(ELine))
                 throw new InvalidDataException("E-Line Empty!");
             // DataLines is null when nothing comes before the separator.
