@@ -214,14 +214,14 @@ namespace FMUTestUtility
             charDic.Add('ώ', 254);
         }
 
-        public static bool IsInvalidChar(char ch)
+        public static bool IsValidChar(char ch)
         {
             // Returns true for every char the table can encode, plus chars 127 and 128. A char
             // outside the table returns false.
             return ch == (char)(127) || ch == (char)(128) || charDic.ContainsKey(ch);
         }
 
-        public static byte[] GetBytes(string text, bool bExceedInvalid = false)
+        public static byte[] GetBytes(string text, bool bSkipInvalid = false)
         {
             using (MemoryStream ms = new MemoryStream())
             {
@@ -230,7 +230,7 @@ namespace FMUTestUtility
                 {
                     if (!charDic.TryGetValue(ch, out b))
                     {
-                        if (!bExceedInvalid)
+                        if (!bSkipInvalid)
                             ms.WriteByte((byte)ch);
                     }
                     else
@@ -259,7 +259,7 @@ namespace FMUTestUtility
         /// Reverse lookup from a device byte to a char. It scans the whole table on each call, so
         /// decoding costs about O(table size) per byte.
         /// </summary>
-        static bool IsInvalidByte(byte b, out char ch)
+        static bool IsValidByte(byte b, out char ch)
         {
             ch = (char)0;
             if (b == 127)
@@ -288,14 +288,14 @@ namespace FMUTestUtility
             }
         }
 
-        public static string GetString(byte[] buffer, bool bExceedInvalid = true)
+        public static string GetString(byte[] buffer, bool bSkipInvalid = true)
         {
             // A null buffer gives count 0, so the overload below returns an empty string before it
             // touches the buffer.
-            return GetString(buffer, 0, buffer == null ? 0 : buffer.Length, bExceedInvalid);
+            return GetString(buffer, 0, buffer == null ? 0 : buffer.Length, bSkipInvalid);
         }
 
-        public static string GetString(byte[] buffer, int offset, int count, bool bExceedInvalid)
+        public static string GetString(byte[] buffer, int offset, int count, bool bSkipInvalid)
         {
             // Returns early only when count is 0. A negative count yields an empty string through
             // the loop, and an offset plus count past the end throws IndexOutOfRangeException.
@@ -308,13 +308,13 @@ namespace FMUTestUtility
             for (int i = 0; i < count; i++)
             {
                 b = buffer[i + offset];
-                if (IsInvalidByte(b, out ch))
+                if (IsValidByte(b, out ch))
                     sb.Append(ch);
                 else
                 {
-                    // By default (bExceedInvalid true), bytes with no mapping, such as control
+                    // By default (bSkipInvalid true), bytes with no mapping, such as control
                     // bytes other than 9, 10 and 13, are dropped from the text.
-                    if (!bExceedInvalid)
+                    if (!bSkipInvalid)
                         sb.Append((char)b);
                 }
             }
