@@ -278,7 +278,7 @@ namespace FMUTestUtility
                 SignatureREP signRep = (SignatureREP)SendBuffer(Command.SIGN_END, buffer, buffer.Length, timeOut);
                 // Bit 0 of the reply status means the receipt is still printing; the loop waits
                 // for the busy flag to clear so the next command is not rejected.
-                bool IsPrinting = (signRep.SatausCode & 1) == 1;
+                bool IsPrinting = (signRep.StatusCode & 1) == 1;
 
                 while (IsPrinting)
                 {
@@ -332,7 +332,7 @@ namespace FMUTestUtility
             BaseResponse response = SendBuffer(Command.XZREPORT, new[] { (byte)'2', (byte)'/', (byte)'0' }, 3, timeOut);
 
             //查询打印是否完成
-            bool IsPrinting = (response.SatausCode & 1) == 1;
+            bool IsPrinting = (response.StatusCode & 1) == 1;
             while (IsPrinting)
             {
                 IsPrinting = ((StatusREP)SendBuffer(Command.STATUS, null, 0, timeOut)).DeviceBusy;
@@ -353,7 +353,7 @@ namespace FMUTestUtility
             BaseResponse response = SendBuffer(Command.XZREPORT, new[] { (byte)'1', (byte)'/', (byte)'0' }, 3, timeOut);
 
             //查询打印是否完成
-            bool IsPrinting = (response.SatausCode & 1) == 1;
+            bool IsPrinting = (response.StatusCode & 1) == 1;
             while (IsPrinting)
             {
                 IsPrinting = ((StatusREP)SendBuffer(Command.STATUS, null, 0, timeOut)).DeviceBusy;

@@ -40,13 +40,13 @@ namespace FMUTestUtility
             // Fields 0..2 are hex strings. Field 1 is the low byte of the status and field 2 the
             // high byte, e.g. "34" and "12" give 0x1234 = 4660.
             this.ReplyCode = (ReplyCode)int.Parse(datas[0], System.Globalization.NumberStyles.AllowHexSpecifier);
-            SatausCode = int.Parse(datas[1],System.Globalization.NumberStyles.AllowHexSpecifier ) + (int.Parse(datas[2], System.Globalization.NumberStyles.AllowHexSpecifier)<<8);
+            StatusCode = int.Parse(datas[1],System.Globalization.NumberStyles.AllowHexSpecifier ) + (int.Parse(datas[2], System.Globalization.NumberStyles.AllowHexSpecifier)<<8);
         }
 
         [JsonIgnore]
         public ReplyCode ReplyCode { get; protected set; }
         [JsonIgnore]
-        public int SatausCode { get; protected set; }
+        public int StatusCode { get; protected set; }
 
         public virtual string ToText()
         {
