@@ -50,12 +50,12 @@ namespace FMUTestUtility
                             Connect.Open();
 
                         Connect.Write(datas, 0, length);
-                        DateTime dtWareTimeOut = DateTime.Now;
+                        DateTime dtWaitStart = DateTime.Now;
                         while (true)
                         {
                             // The timeout counts from the last received chunk, not from the send,
                             // so a device that keeps sending is given more time.
-                            if (dtWareTimeOut.AddMilliseconds(timeOut).CompareTo(DateTime.Now) < 0)
+                            if (dtWaitStart.AddMilliseconds(timeOut).CompareTo(DateTime.Now) < 0)
                                 break;
 
                             readBuffer = Connect.Read();
@@ -81,7 +81,7 @@ namespace FMUTestUtility
                             {
                                 break;
                             }
-                            dtWareTimeOut = DateTime.Now;
+                            dtWaitStart = DateTime.Now;
                         }
                     }
                     catch (EDevice ex)
