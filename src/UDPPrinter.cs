@@ -47,7 +47,7 @@ namespace FMUTestUtility {
         /// </summary>
         protected override void DoBeforeAbortSign() {
             lock (this) {
-                FSN++;
+                fsn++;
             }
         }
 
@@ -108,7 +108,7 @@ namespace FMUTestUtility {
                                 // The number only advances on success, so a retried packet keeps
                                 // the same number.
                                 lock (this) {
-                                    FSN++;
+                                    fsn++;
                                 }
                                 return rc;
                             } else if (rc.Code == RetCode.Error) {
